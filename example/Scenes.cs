@@ -195,11 +195,11 @@ public static class Scenes
         game.hb2 = Make("hb2", canvas, false);
         game.hb3 = Make("hb3", canvas, false);
         bird.adPanel = Make("AdPanel", canvas, false);
-        bird.crybutton = MakeButton(bird.adPanel.transform, "Crystal", null).gameObject;
-        bird.watchbutton = MakeButton(bird.adPanel.transform, "Video", null).gameObject;
-        MakeButton(bird.adPanel.transform, "NoThanks", null);
+        bird.crybutton = MakeButton(bird.adPanel.transform, "Crystal", bird.UseCrystal).gameObject;
+        bird.watchbutton = MakeButton(bird.adPanel.transform, "Video", bird.WatchVideo).gameObject;
+        MakeButton(bird.adPanel.transform, "NoThanks", bird.Decline);
         bird.startAgainPanel = Make("StartAgainPanel", canvas, false);
-        MakeButton(bird.startAgainPanel.transform, "StartAgain", null);
+        MakeButton(bird.startAgainPanel.transform, "StartAgain", bird.StartAgain);
 
         foreach (string layer in new[] { "Background", "Clouds" })
         {

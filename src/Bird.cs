@@ -414,6 +414,71 @@ public class Bird : MonoBehaviour
         lostLifeEffect.SetActive(false);
         startAgainPanel.SetActive(true);
     }
+    /// <summary>
+    /// The start-again panel's button undoes what lostLife did, and ColumnPool spawns again.
+    /// </summary>
+    public void StartAgain()
+    {
+        startAgainPanel.SetActive(false);
+        gameObject.GetComponent<SpriteRenderer>().enabled = true;
+        gameObject.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
+        GameControl.instance.gameStart = true;
+    }
+
+    /// <summary>
+    /// The continue offer's crystal button: one crystal buys going on.
+    /// </summary>
+    public void UseCrystal()
+    {
+        InGameData.cystals--;
+        InGameData.SaveDataForUseCrystal();
+        GoOn();
+    }
+
+    /// <summary>
+    /// The continue offer's video button: going on once the rewarded video has finished.
+    /// </summary>
+    public void WatchVideo()
+    {
+        Advertisement.Show("rewardedVideo", new ShowOptions
+        {
+            resultCallback = (result) =>
+            {
+                if (result == ShowResult.Finished)
+                {
+                    GoOn();
+                }
+            }
+        });
+    }
+
+    /// <summary>
+    /// Undoes the freeze of the continue offer and moves the column that was hit out of the way.
+    /// </summary>
+    void GoOn()
+    {
+        adPanel.SetActive(false);
+        Time.timeScale = 1f;
+        rb2d.bodyType = RigidbodyType2D.Dynamic;
+        GameControl.instance.gamePause = false;
+        GameControl.instance.pauseObj.SetActive(true);
+        hitObject.transform.position = new Vector2(-26, -16);
+    }
+
+    /// <summary>
+    /// Declining the continue offer ends the run as the loss of the last life does.
+    /// </summary>
+    public void Decline()
+    {
+        adPanel.SetActive(false);
+        Time.timeScale = 1f;
+        hp = 0;
+        isDead = true;
+        GameControl.instance.hb3.SetActive(true);
+        anim.SetTrigger("Die");
+        GameControl.instance.BirdDied();
+    }
+
     IEnumerator pauseGame()
     {
         yield return new WaitForSeconds(0.5f);

@@ -35,6 +35,7 @@ public class ScrollBG : MonoBehaviour
     void Update()
     {
         Scroll();
+        FollowPlayer();
     }
 
     void Scroll()

@@ -20,6 +20,22 @@ public static class Game
         Restart();
     }
 
+    /// <summary>A fresh install, run until the main menu has started.</summary>
+    public static void Menu(string player = null)
+    {
+        Boot(player);
+        Engine.Run(2.1f);
+    }
+
+    /// <summary>From the main menu into scene 1 through the world's button.</summary>
+    public static Bird Play(string world = "Heaven")
+    {
+        Program.Do("click Play");
+        Program.Do("click " + world);
+        Engine.Run(0.1f);
+        return UnityEngine.Object.FindObjectOfType<Bird>();
+    }
+
     /// <summary>The program starts again on the same device.</summary>
     public static void Restart()
     {
