@@ -143,7 +143,7 @@ public static class Program
         {
             parts.Add("score " + GameControl.instance.score);
             parts.Add("lives " + bird.hp);
-            parts.Add("columns " + GameObject.Find("GameControl").GetComponent<ColumnPool>().columns[0].name);
+            parts.Add("columns " + GameObject.Find("GameControl").GetComponent<ColumnPool>().columns?[0].name);
             parts.Add("active powers " + string.Join(" ", Bird.power1, Bird.power2, Bird.power3));
         }
         parts.Add("cookies " + InGameData.cookies);

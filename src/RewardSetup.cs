@@ -72,14 +72,14 @@ public class RewardSetup : MonoBehaviour
     {
         Debug.Log(PlayerPrefs.GetInt("HourRewards").ToString());
 
-        if (h == 0)
+        if (h == 0 && PlayerPrefs.GetString("RewardHour") == string.Empty)
         {
             RewardInfo.text = "Today you will get " + GetRewardInfo();
             MainReward.text = "Today you will get " + GetRewardInfo();
             var _day2 = PlayerPrefs.GetString("RewardHour", string.Empty);
             canClaim = true;
         }
-        else if (h != 0)
+        else
         {
             DateTime now = System.DateTime.Now.ToLocalTime();
             Debug.Log("RH" + PlayerPrefs.GetString("RewardHour"));
@@ -90,7 +90,7 @@ public class RewardSetup : MonoBehaviour
             
             Debug.Log(timeInterval.Hours + ":" + timeInterval.Minutes + ":" + timeInterval.Seconds);
 
-            if (timeInterval.Hours <= -24 &&  timeInterval.Minutes <= 0 &&timeInterval.Seconds <= 0)
+            if (timeInterval.TotalHours <= -24 &&  timeInterval.Minutes <= 0 &&timeInterval.Seconds <= 0)
             {
 
                 PlayerPrefs.SetInt("HourRewards", 0);
@@ -181,7 +181,7 @@ public class RewardSetup : MonoBehaviour
         print("in side claim");
         if(h == 0)
         {
-            if (PlayerPrefs.GetString("RewardHour") == string.Empty && canClaim)
+            if (canClaim)
             {
                 GiveReward();
                 RewardTime = System.DateTime.Now.AddHours(24);
