@@ -78,8 +78,9 @@ public static class Program
         Wait(Engine.frame);
     }
 
-    /// <summary>Runs frames; while the bird touches a column, physics reports the contact each frame.</summary>
-    static void Wait(float seconds)
+    /// <summary>Runs the frames of this many seconds (a frozen game's clock stands still meanwhile); while the
+    /// bird touches a column, physics reports the contact each frame.</summary>
+    public static void Wait(float seconds)
     {
         for (int i = (int)Math.Round(seconds / Engine.frame); i > 0; i--)
         {

@@ -24,7 +24,7 @@ public static class Game
     public static void Menu(string player = null)
     {
         Boot(player);
-        Engine.Run(2.1f);
+        Program.Wait(2.1f);
     }
 
     /// <summary>From the main menu into scene 1 through the world's button.</summary>
@@ -32,7 +32,7 @@ public static class Game
     {
         Program.Do("click Play");
         Program.Do("click " + world);
-        Engine.Run(0.1f);
+        Program.Wait(0.1f);
         return UnityEngine.Object.FindObjectOfType<Bird>();
     }
 

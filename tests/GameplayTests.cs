@@ -16,7 +16,7 @@ public class GameplayTests
         Engine.Tap();
         Assert.True(bird.rb2d.velocity.y > 0);
         Assert.Null(Shown("Tap"));
-        Engine.Run(0.4f);
+        Program.Wait(0.4f);
         Assert.NotNull(Shown("Tap"));
         for (int i = 0; i < 4; i++)
         {
@@ -67,7 +67,7 @@ public class GameplayTests
     {
         Game.Menu();
         Game.Play();
-        Engine.Run(1);
+        Program.Wait(1);
         Program.Do("pass");
         Assert.Equal(1, GameControl.instance.score);
         GameControl.instance.gameOver = true;
@@ -110,7 +110,7 @@ public class GameplayTests
             Assert.Equal(0, power == 1 ? InGameData.power1 : InGameData.power2);
             Program.Do("hit");
             Assert.Equal(3, bird.hp);
-            Engine.Run(15);
+            Program.Wait(15);
             Assert.False(bird.GetComponent<Collider2D>().isTrigger);
         }
         Program.Do("click Power3");
@@ -134,18 +134,18 @@ public class GameplayTests
         InGameData.freelife = true;
         Bird bird = Game.Play();
         Assert.Equal(2, bird.hp);
-        Engine.Run(1);
+        Program.Wait(1);
         Program.Do("hit");
         Assert.Equal(1, bird.hp);
         Assert.NotNull(Shown("hb2"));
         Assert.All(Pool().columns, c => Assert.Equal(-26, c.transform.position.x));
         Assert.False(GameControl.instance.gameStart);
-        Engine.Run(0.5f);
+        Program.Wait(0.5f);
         Program.Do("leave");
         Program.Do("click StartAgain");
         Assert.True(GameControl.instance.gameStart);
         Assert.True(bird.GetComponent<SpriteRenderer>().enabled);
-        Engine.Run(1);
+        Program.Wait(1);
         Assert.Contains(Pool().columns, c => c.transform.position.x == 5);
     }
 
@@ -155,7 +155,7 @@ public class GameplayTests
         Game.Menu();
         InGameData.cystals = 2;
         Bird bird = Game.Play();
-        Engine.Run(1);
+        Program.Wait(1);
         Program.Do("hit");
         Assert.NotNull(Shown("AdPanel"));
         Assert.Equal(0, Time.timeScale);
@@ -173,7 +173,7 @@ public class GameplayTests
     {
         Game.Menu();
         Game.Play();
-        Engine.Run(1);
+        Program.Wait(1);
         Program.Do("hit");
         Assert.False(Shown("Crystal").GetComponent<UnityEngine.UI.Button>().interactable);
         Program.Do("click Video");
@@ -198,7 +198,7 @@ public class GameplayTests
         Program.Do("click Pause");
         Assert.Equal(0, Time.timeScale);
         Engine.Tap();
-        Engine.Run(2);
+        Program.Wait(2);
         Assert.Equal(0, bird.rb2d.velocity.y);
         Assert.All(Pool().columns, c => Assert.NotEqual(5, c.transform.position.x));
         Program.Do("click Pause");
@@ -217,7 +217,7 @@ public class GameplayTests
         Program.Do("click NoThanks");
         Assert.Equal("MainMenu", Engine.scene);
         Game.Restart();
-        Engine.Run(2.1f);
+        Program.Wait(2.1f);
         Assert.Equal(3, InGameData.highscore);
         Game.Play();
         GameControl.instance.score = 1;
@@ -230,7 +230,7 @@ public class GameplayTests
     {
         Game.Menu();
         Bird bird = Game.Play();
-        Engine.Run(1);
+        Program.Wait(1);
         Renderer background = GameObject.Find("Background").GetComponent<Renderer>();
         Renderer clouds = GameObject.Find("Clouds").GetComponent<Renderer>();
         Assert.Equal(Mathf.Repeat(Time.time * -0.1f, 1), background.sharedMaterial.GetTextureOffset("_MainTex").x, 4);

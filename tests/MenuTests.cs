@@ -69,7 +69,7 @@ public class MenuTests
         InGameData.ischarcterBundle = 1;
         InGameData.SaveData();
         Game.Restart();
-        Engine.Run(2.1f);
+        Program.Wait(2.1f);
         Assert.Equal(42, InGameData.cookies);
         Assert.Equal((1, 1), (InGameData.characterList[1], InGameData.characterList[2]));
     }
@@ -80,7 +80,7 @@ public class MenuTests
         DateTime next = DateTime.FromBinary(long.Parse(PlayerPrefs.GetString("RewardHour")));
         PlayerPrefs.SetString("RewardHour", next.AddHours(-hours).ToBinary().ToString());
         Game.Restart();
-        Engine.Run(2.1f);
+        Program.Wait(2.1f);
         Program.Do("click Rewards");
     }
 

@@ -10,7 +10,7 @@ public class OnlineTests
     static void SignedIn(string id)
     {
         Game.Menu(id);
-        Engine.Run(2);
+        Program.Wait(2);
     }
 
     [Fact]
@@ -34,7 +34,7 @@ public class OnlineTests
         InGameData.SaveData();
         File.Delete(Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"));
         Game.Restart();
-        Engine.Run(4.1f);
+        Program.Wait(4.1f);
         Assert.Equal((true, 9, 3), (InGameData.premium, InGameData.cystals, InGameData.power3));
         Assert.Equal(1, InGameData.characterList[2]);
     }

@@ -7,9 +7,9 @@ public class SplashTests
     public void SplashOpensTheMainMenuAfterTwoSeconds()
     {
         Game.Boot();
-        Engine.Run(1.9f);
+        Program.Wait(1.9f);
         Assert.Equal("Splash", Engine.scene);
-        Engine.Run(0.1f);
+        Program.Wait(0.1f);
         Assert.Equal("MainMenu", Engine.scene);
     }
 }

@@ -42,7 +42,6 @@ namespace UnityEngine
     {
         public RigidbodyType2D bodyType;
         public Vector2 velocity;
-        public float mass = 1;
 
         public bool isKinematic
         {
@@ -50,10 +49,10 @@ namespace UnityEngine
             set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic;
         }
 
-        /// <summary>The force acts for one physics step of 0.02 s.</summary>
+        /// <summary>The force acts on a mass of 1 for one physics step of 0.02 s.</summary>
         public void AddForce(Vector2 force)
         {
-            velocity = new Vector2(velocity.x + force.x * 0.02f / mass, velocity.y + force.y * 0.02f / mass);
+            velocity = new Vector2(velocity.x + force.x * 0.02f, velocity.y + force.y * 0.02f);
         }
     }
 

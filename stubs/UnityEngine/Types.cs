@@ -103,7 +103,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXPlayer, IPhonePlayer, Android, LinuxPlayer, WindowsPlayer }
+    public enum RuntimePlatform { OSXPlayer, IPhonePlayer, LinuxPlayer, WindowsPlayer }
 
     public static class Application
     {
