@@ -123,7 +123,6 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public bool allowSceneActivation = true;
-        public bool isDone;
         internal string scene;
     }
 
