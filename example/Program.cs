@@ -105,10 +105,13 @@ public static class Program
 
     static GameObject BirdObject() => GameObject.Find("Bird");
 
+    /// <summary>Scene 1's column and pickup pools.</summary>
+    public static ColumnPool Pool() => GameObject.Find("GameControl").GetComponent<ColumnPool>();
+
     /// <summary>A column that ColumnPool has placed, else the first of the pool.</summary>
     static GameObject PlacedColumn()
     {
-        GameObject[] columns = GameObject.Find("GameControl").GetComponent<ColumnPool>().columns;
+        GameObject[] columns = Pool().columns;
         return columns.FirstOrDefault(c => c.transform.position.x > 0) ?? columns[0];
     }
 
@@ -144,7 +147,7 @@ public static class Program
         {
             parts.Add("score " + GameControl.instance.score);
             parts.Add("lives " + bird.hp);
-            parts.Add("columns " + GameObject.Find("GameControl").GetComponent<ColumnPool>().columns?[0].name);
+            parts.Add("columns " + Pool().columns?[0].name);
             parts.Add("active powers " + string.Join(" ", Bird.power1, Bird.power2, Bird.power3));
         }
         parts.Add("cookies " + InGameData.cookies);

@@ -4,8 +4,6 @@ using Xunit;
 
 public class GameplayTests
 {
-    static ColumnPool Pool() => GameObject.Find("GameControl").GetComponent<ColumnPool>();
-
     static GameObject Shown(string name) => GameObject.Find(name);
 
     [Fact]
@@ -32,19 +30,19 @@ public class GameplayTests
         Game.Menu();
         Game.Play();
         float start = Time.time;
-        while (Pool().columns[9].transform.position.x != 5)
+        while (Program.Pool().columns[9].transform.position.x != 5)
         {
             Engine.Frame();
         }
         Assert.InRange(Time.time - start, 10, 10.5f);
-        float[] heights = Pool().columns.Select(c => c.transform.position.y).ToArray();
-        Assert.All(Pool().columns, c => Assert.Equal(5, c.transform.position.x));
+        float[] heights = Program.Pool().columns.Select(c => c.transform.position.y).ToArray();
+        Assert.All(Program.Pool().columns, c => Assert.Equal(5, c.transform.position.x));
         Assert.All(heights, y => Assert.InRange(y, -1.25f, 2));
         for (int i = 1; i < heights.Length; i++)
         {
             Assert.NotEqual(Mathf.Floor(heights[i - 1]), Mathf.Floor(heights[i]));
         }
-        Assert.Contains(Pool().cookies, c => c.activeSelf);
+        Assert.Contains(Program.Pool().cookies, c => c.activeSelf);
 
         // The ring goes on at column 0.
         int next = 0;
@@ -55,8 +53,8 @@ public class GameplayTests
             {
                 Engine.Frame();
             }
-            while (Pool().timeSinceLastSpawned != 0);
-            Transform column = Pool().columns[next++].transform;
+            while (Program.Pool().timeSinceLastSpawned != 0);
+            Transform column = Program.Pool().columns[next++].transform;
             Assert.Equal(top, column.GetChild(0).position.y, 3);
             Assert.Equal(bottom, column.GetChild(1).position.y, 3);
         }
@@ -80,7 +78,7 @@ public class GameplayTests
     {
         Game.Menu();
         Game.Play();
-        ColumnPool pool = Pool();
+        ColumnPool pool = Program.Pool();
         var pickups = new (GameObject[] pool, string tag, int cookies, int crystals)[]
         {
             (pool.cookies, "Cookie", 1, 0), (pool.bcookies1, "BCookies5", 5, 0), (pool.bcookies2, "BCookies10", 10, 0),
@@ -138,7 +136,7 @@ public class GameplayTests
         Program.Do("hit");
         Assert.Equal(1, bird.hp);
         Assert.NotNull(Shown("hb2"));
-        Assert.All(Pool().columns, c => Assert.Equal(-26, c.transform.position.x));
+        Assert.All(Program.Pool().columns, c => Assert.Equal(-26, c.transform.position.x));
         Assert.False(GameControl.instance.gameStart);
         Program.Wait(0.5f);
         Program.Do("leave");
@@ -146,7 +144,7 @@ public class GameplayTests
         Assert.True(GameControl.instance.gameStart);
         Assert.True(bird.GetComponent<SpriteRenderer>().enabled);
         Program.Wait(1);
-        Assert.Contains(Pool().columns, c => c.transform.position.x == 5);
+        Assert.Contains(Program.Pool().columns, c => c.transform.position.x == 5);
     }
 
     [Fact]
@@ -200,7 +198,7 @@ public class GameplayTests
         Engine.Tap();
         Program.Wait(2);
         Assert.Equal(0, bird.rb2d.velocity.y);
-        Assert.All(Pool().columns, c => Assert.NotEqual(5, c.transform.position.x));
+        Assert.All(Program.Pool().columns, c => Assert.NotEqual(5, c.transform.position.x));
         Program.Do("click Pause");
         Assert.Equal(1, Time.timeScale);
         Engine.Tap();

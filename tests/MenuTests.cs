@@ -56,7 +56,7 @@ public class MenuTests
         Engine.Frame();
         Assert.Equal("MainMenu", Engine.scene);
         Game.Play("Ice");
-        Assert.StartsWith("IceColumn", GameObject.Find("GameControl").GetComponent<ColumnPool>().columns[0].name);
+        Assert.StartsWith("IceColumn", Program.Pool().columns[0].name);
     }
 
     [Fact]
