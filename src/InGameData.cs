@@ -89,6 +89,7 @@ public class InGameData : MonoBehaviour
         twitter = pl.twitter;
         facebook = pl.facebook;
         rated = pl.rated;
+        characterList.Clear();
         for (int i = 0; i < pl.characterList.Count; i++)
         {
             characterList.Add(pl.characterList[i]);

@@ -110,9 +110,9 @@ public class Leaderboard : MonoBehaviour
                     InGameData.setOnlineData(onlinedata.ispremium, onlinedata.cookies, onlinedata.crystals, onlinedata.magnet, onlinedata.shield, onlinedata.thunder, onlinedata.charcterBundle);
                     InGameData.GetData();
                     InGameData.setPlayerPrefLoogedin(1);
+                    InGameData.setPlayerPrefsAvailable(1);
                 });
                 InGameData.setPlayerDataIn(1);
-                InGameData.setPlayerPrefsAvailable(1);
             }
             else
             {

@@ -40,12 +40,12 @@ public class MainMenu : MonoBehaviour
     void Update()
     {
         SoundSetting();
-        if(InGameData.highscore > 100)
+        if(InGameData.highscore >= 100)
         {
             icebut.GetComponent<Image>().color = Color.white;
             icebut.GetComponentInChildren<Text>().text = string.Empty;
         }
-        if (InGameData.highscore > 200)
+        if (InGameData.highscore >= 200)
         {
             hellbut.GetComponent<Image>().color = Color.white;
             hellbut.GetComponentInChildren<Text>().text = string.Empty;
@@ -125,7 +125,7 @@ public class MainMenu : MonoBehaviour
             {
                 SettingToggle[1].sprite = Toggles[0];
             }
-            if (SettingToggle[2].sprite != Toggles[2])
+            if (!AudioManager.bgmoff && SettingToggle[2].sprite != Toggles[2])
             {
                 SettingToggle[2].sprite = Toggles[2];
             }

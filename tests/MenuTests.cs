@@ -48,7 +48,7 @@ public class MenuTests
     public void IceOpensAt100AndHellAt200()
     {
         Game.Menu();
-        InGameData.highscore = 150;
+        InGameData.highscore = 100;
         Program.Do("click Play");
         MainMenu menu = UnityEngine.Object.FindObjectOfType<MainMenu>();
         Assert.Equal((Color.white, Color.grey), (menu.icebut.GetComponent<Image>().color, menu.hellbut.GetComponent<Image>().color));
@@ -72,6 +72,8 @@ public class MenuTests
         Program.Wait(2.1f);
         Assert.Equal(42, InGameData.cookies);
         Assert.Equal((1, 1), (InGameData.characterList[1], InGameData.characterList[2]));
+        Program.Wait(2);
+        Assert.Equal(20, InGameData.characterList.Count);
     }
 
     /// <summary>Moves the next reward's time back, then the program starts again with the rewards shown.</summary>
