@@ -99,27 +99,27 @@ public class ColumnPool : MonoBehaviour {
             // ice column, and any other value the hell column.
             if (GameControl.worldno == 0)
             {
-                columns[i] = (GameObject)Instantiate(heavencol, objectPoolPosition, Quaternion.identity);
+                columns[i] = Instantiate(heavencol, objectPoolPosition, Quaternion.identity);
             }
             else if (GameControl.worldno == 1)
             {
-                columns[i] = (GameObject)Instantiate(icecol, objectPoolPosition, Quaternion.identity);
+                columns[i] = Instantiate(icecol, objectPoolPosition, Quaternion.identity);
             }
             else
             {
-                columns[i] = (GameObject)Instantiate(hellcol, objectPoolPosition, Quaternion.identity);
+                columns[i] = Instantiate(hellcol, objectPoolPosition, Quaternion.identity);
             }
             
-			cookies[i] = (GameObject)Instantiate(cookie, objectPoolPositionpower, Quaternion.identity);	
-            crystals[i] = (GameObject)Instantiate(crystal, objectPoolPositionpower, Quaternion.identity);
-            bcookies1[i] = (GameObject)Instantiate(bundleCookies1, objectPoolPositionpower, Quaternion.identity);
-            bcookies2[i] = (GameObject)Instantiate(bundleCookies2, objectPoolPositionpower, Quaternion.identity);
-            bcookies3[i] = (GameObject)Instantiate(bundleCookies3, objectPoolPositionpower, Quaternion.identity);
-            bcookies4[i] = (GameObject)Instantiate(bundleCookies4, objectPoolPositionpower, Quaternion.identity);
-            bcrystals1[i] = (GameObject)Instantiate(bundleCrystal1, objectPoolPositionpower, Quaternion.identity);
-            bcrystals2[i] = (GameObject)Instantiate(bundleCrystal2, objectPoolPositionpower, Quaternion.identity);
-            bcrystals3[i] = (GameObject)Instantiate(bundleCrystal3, objectPoolPositionpower, Quaternion.identity);
-            bcrystals4[i] = (GameObject)Instantiate(bundleCrystal4, objectPoolPositionpower, Quaternion.identity);
+			cookies[i] = Instantiate(cookie, objectPoolPositionpower, Quaternion.identity);	
+            crystals[i] = Instantiate(crystal, objectPoolPositionpower, Quaternion.identity);
+            bcookies1[i] = Instantiate(bundleCookies1, objectPoolPositionpower, Quaternion.identity);
+            bcookies2[i] = Instantiate(bundleCookies2, objectPoolPositionpower, Quaternion.identity);
+            bcookies3[i] = Instantiate(bundleCookies3, objectPoolPositionpower, Quaternion.identity);
+            bcookies4[i] = Instantiate(bundleCookies4, objectPoolPositionpower, Quaternion.identity);
+            bcrystals1[i] = Instantiate(bundleCrystal1, objectPoolPositionpower, Quaternion.identity);
+            bcrystals2[i] = Instantiate(bundleCrystal2, objectPoolPositionpower, Quaternion.identity);
+            bcrystals3[i] = Instantiate(bundleCrystal3, objectPoolPositionpower, Quaternion.identity);
+            bcrystals4[i] = Instantiate(bundleCrystal4, objectPoolPositionpower, Quaternion.identity);
 
             
             // Pickups start inactive and off screen. They become visible only when Update

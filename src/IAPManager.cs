@@ -55,7 +55,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
 
     private bool IsInitialized()
     {
-        return controller != null && controller != null;
+        return controller != null;
     }
 
     public void OnInitialized(IStoreController controller, IExtensionProvider extensions)

@@ -61,10 +61,6 @@ public class InGameData : MonoBehaviour
             }
             pl.characterList[0] = 1;
 
-            pl.power1 = pl.power1;
-            pl.power2 = pl.power2;
-            pl.power3 = pl.power3;
-
             string json = JsonUtility.ToJson(pl);
 
             PlayerPrefs.SetString("PlayerData", json);
@@ -129,7 +125,6 @@ public class InGameData : MonoBehaviour
         pl.rated = rated;
         for (int i = 0; i < pl.characterList.Count; i++)
         {
-            int j = characterList.Count;
             pl.characterList[i] = characterList[i];
         }
         if (ischarcterBundle == 1)
@@ -184,7 +179,6 @@ public class InGameData : MonoBehaviour
         pl.rated = rated;
         for (int i = 0; i < pl.characterList.Count; i++)
         {
-            int j = characterList.Count;
             pl.characterList[i] = characterList[i];
         }
         if (ischarcterBundle == 1)

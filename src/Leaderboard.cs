@@ -45,8 +45,6 @@ public class Leaderboard : MonoBehaviour
         {
             Debug.Log("Authenticated.");
             username = Social.localUser.id;
-            
-            username = Social.localUser.id;
             userid = username;
             if (!InGameData.isAlreadyLoggedUser())
             {
@@ -103,9 +101,8 @@ public class Leaderboard : MonoBehaviour
             if (!InGameData.isAlreadyInstalled())
             {
                 Debug.Log("reinstall game and 1 time");
-                DatabaseManager.sharedInstance.GetMyPlayer((Player result) =>
+                DatabaseManager.sharedInstance.GetMyPlayer((Player onlinedata) =>
                 {
-                    Player onlinedata = result;
                     Debug.Log("get data from online " + onlinedata.charcterBundle);
                     InGameData.setOnlineData(onlinedata.ispremium, onlinedata.cookies, onlinedata.crystals, onlinedata.magnet, onlinedata.shield, onlinedata.thunder, onlinedata.charcterBundle);
                     InGameData.GetData();
@@ -129,8 +126,7 @@ public class Leaderboard : MonoBehaviour
             // handle success or failure
             if (success)
             {
-                int scoreToReport = InGameData.highscore;
-                Social.ReportScore(scoreToReport, "YOUR_LEADERBOARD_ID", (bool reported) =>
+                Social.ReportScore(InGameData.highscore, "YOUR_LEADERBOARD_ID", (bool reported) =>
                 {
                     // handle success or failure
                     if (reported)

@@ -76,7 +76,6 @@ public class RewardSetup : MonoBehaviour
         {
             RewardInfo.text = "Today you will get " + GetRewardInfo();
             MainReward.text = "Today you will get " + GetRewardInfo();
-            var _day2 = PlayerPrefs.GetString("RewardHour", string.Empty);
             canClaim = true;
         }
         else
