@@ -125,9 +125,9 @@ public class Bird : MonoBehaviour
     /// A power-up is used only when it is not already active and a charge remains. The charge is
     /// spent before the effect starts.
     /// </summary>
-    public void SetPowerUp(int a)
+    public void SetPowerUp(int power)
     {
-        if (a == 1)
+        if (power == 1)
         {
             if (!power1)
             {
@@ -138,7 +138,7 @@ public class Bird : MonoBehaviour
                 }
             }
         }
-        else if (a == 2)
+        else if (power == 2)
         {
             if (!power2)
             {
@@ -149,7 +149,7 @@ public class Bird : MonoBehaviour
                 }
             }
         }
-        else if (a == 3)
+        else if (power == 3)
         {
             if (!power3)
             {

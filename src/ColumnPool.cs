@@ -67,7 +67,7 @@ public class ColumnPool : MonoBehaviour {
 
 
     [Header("Dratetec")]
-    private float a;
+    private float height;
     private float oldNumber;
 
     /// <summary>
@@ -143,18 +143,18 @@ public class ColumnPool : MonoBehaviour {
     /// gaps rarely sit in the same band. With the range -1.25 to 2, the integer parts are -2, -1,
     /// 0, 1 or 2.
     /// </summary>
-    float randomController(float _i, float _j)
+    float randomController(float min, float max)
     {
-        a = Random.Range(_i, _j);
+        height = Random.Range(min, max);
 
         // A repeat of the previous integer part triggers another draw. The value kept and returned
-        // is still this call's a, and oldNumber is overwritten after the inner call.
-        if (Mathf.Floor(a) == Mathf.Floor(oldNumber))
+        // is still this call's height, and oldNumber is overwritten after the inner call.
+        if (Mathf.Floor(height) == Mathf.Floor(oldNumber))
         {
-            randomController(_i, _j);
+            randomController(min, max);
         }
-        oldNumber = a;
-        return a;
+        oldNumber = height;
+        return height;
     }
 
     void Update ()
@@ -231,9 +231,9 @@ public class ColumnPool : MonoBehaviour {
 
 			// The draw is an integer from 0 to 6. A 4 tries a crystal, a 6 tries a bundle, and the
 			// other five values place a single cookie, so about 5 in 7 spawns give a cookie.
-			int iteRND = Random.Range(0, 7); 
+			int itemDraw = Random.Range(0, 7); 
 
-			if (iteRND == 4) {
+			if (itemDraw == 4) {
 				// A crystal appears on three of the four outcomes. A 0 returns from Update, but
 				// nothing else in this tick runs after the pickup code anyway.
 				int ran = Random.Range (0, 4);
@@ -250,7 +250,7 @@ public class ColumnPool : MonoBehaviour {
 				if (currentCrystal >= 5) {
 					currentCrystal = 0;
 				}
-			} else if (iteRND == 6) {
+			} else if (itemDraw == 6) {
 				//bundle
 
 				int ran = Random.Range (1, 9);

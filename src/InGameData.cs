@@ -230,8 +230,8 @@ public class InGameData : MonoBehaviour
 
     public static bool isAlreadyInstalled()
     {
-        int numberOfLogins = PlayerPrefs.GetInt("IsAlreadyInstalled");
-        if (numberOfLogins == 1)
+        int flag = PlayerPrefs.GetInt("IsAlreadyInstalled");
+        if (flag == 1)
         {
             return true;
         }
@@ -242,8 +242,8 @@ public class InGameData : MonoBehaviour
     }
     public static bool isPlayerDataIn()
     {
-        int numberOfLogins = PlayerPrefs.GetInt("PlayerDataIn");
-        if (numberOfLogins == 1)
+        int flag = PlayerPrefs.GetInt("PlayerDataIn");
+        if (flag == 1)
         {
             return true;
         }
@@ -254,8 +254,8 @@ public class InGameData : MonoBehaviour
     }
     public static bool isAlreadyLoggedUser()
     {
-        int numberOfLogins = PlayerPrefs.GetInt("IsAlreadyLogged");
-        if (numberOfLogins == 1)
+        int flag = PlayerPrefs.GetInt("IsAlreadyLogged");
+        if (flag == 1)
         {
             return true;
         }
@@ -266,8 +266,8 @@ public class InGameData : MonoBehaviour
     }
     public static bool isFirstLogin()
     {
-        int numberOfLogins = PlayerPrefs.GetInt("FirstPlay");
-        if (numberOfLogins == 0)
+        int flag = PlayerPrefs.GetInt("FirstPlay");
+        if (flag == 0)
         {
             return true;
         }

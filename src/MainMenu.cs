@@ -52,13 +52,13 @@ public class MainMenu : MonoBehaviour
         }
     }
 
-    public void OpenPanel(int a)
+    public void OpenPanel(int panel)
     {
 
-        if (Panels[1].activeSelf && a == 0) {
+        if (Panels[1].activeSelf && panel == 0) {
             am.SetBGM(0);
         }
-        if (a == 1)
+        if (panel == 1)
         {
             am.SetBGM(4);
         }
@@ -66,21 +66,21 @@ public class MainMenu : MonoBehaviour
         {
             Panels[i].SetActive(false);
         }
-        Panels[a].SetActive(true);
+        Panels[panel].SetActive(true);
         am.PlayUIEffect("click");
     }
-    public void LoadGame(int a)
+    public void LoadGame(int world)
     {
 
-        if(a == 1 && InGameData.highscore < 100)
+        if(world == 1 && InGameData.highscore < 100)
         {
             return;
         }
-        if(a == 2 && InGameData.highscore < 200)
+        if(world == 2 && InGameData.highscore < 200)
         {
             return;
         }
-        GameControl.worldno = a;
+        GameControl.worldno = world;
         SceneManager.LoadScene("1");
     }
 

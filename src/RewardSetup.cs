@@ -9,7 +9,7 @@ public class RewardSetup : MonoBehaviour
     public Text RewardInfo;
     public Text MainReward;
     public Text[] RewDays;
-    int n, h;
+    int n, day;
 
     public int hours;
     public bool canClaim;
@@ -25,7 +25,7 @@ public class RewardSetup : MonoBehaviour
     private AudioSource ad;
     void Awake()
     {
-        h = PlayerPrefs.GetInt("HourRewards");
+        day = PlayerPrefs.GetInt("HourRewards");
 
         SetHourlyReward();
 
@@ -34,26 +34,26 @@ public class RewardSetup : MonoBehaviour
 
     void Update()
     {
-        if (h > 0)
+        if (day > 0)
         {
             for (int i = 0; i < giftOverImgs.Length; i++)
             {
                 giftOverImgs[i].sprite = overlays[0];
-                if(i != h)
+                if(i != day)
                 {
                     giftButtons[i].enabled = false;
                 }
             }
 
             //reach prev 
-            for (int i = 0; i < h; i++)
+            for (int i = 0; i < day; i++)
             {
                 giftOverImgs[i].sprite = overlays[2];
                 
             }
             //current
-            giftOverImgs[h].sprite = overlays[1];
-            giftOverImgs[h].enabled = true;
+            giftOverImgs[day].sprite = overlays[1];
+            giftOverImgs[day].enabled = true;
         }
         else
         {
@@ -72,7 +72,7 @@ public class RewardSetup : MonoBehaviour
     {
         Debug.Log(PlayerPrefs.GetInt("HourRewards").ToString());
 
-        if (h == 0 && PlayerPrefs.GetString("RewardHour") == string.Empty)
+        if (day == 0 && PlayerPrefs.GetString("RewardHour") == string.Empty)
         {
             RewardInfo.text = "Today you will get " + GetRewardInfo();
             MainReward.text = "Today you will get " + GetRewardInfo();
@@ -93,7 +93,7 @@ public class RewardSetup : MonoBehaviour
             {
 
                 PlayerPrefs.SetInt("HourRewards", 0);
-                h = 0;
+                day = 0;
             }
 
             if (timeInterval.Hours <= 0 && timeInterval.Minutes <= 0 && timeInterval.Seconds <= 0)
@@ -122,7 +122,7 @@ public class RewardSetup : MonoBehaviour
             TimeSpan timeInterval = RewardTime.Subtract(now);
             if (timeInterval.Hours <= 0 && timeInterval.Minutes <= 0 && timeInterval.Seconds <= 0)
             {
-                giftOverImgs[h].sprite = overlays[1];
+                giftOverImgs[day].sprite = overlays[1];
                 RewardInfo.text = "Today you will get " + GetRewardInfo();
                 MainReward.text = "Today you will get " + GetRewardInfo();
                 
@@ -142,31 +142,31 @@ public class RewardSetup : MonoBehaviour
     string GetRewardInfo()
     {
         string rewardInfo = string.Empty;
-        if (h == 0)
+        if (day == 0)
         {
             rewardInfo = "50 Cookies";
         }
-        else if (h==1)
+        else if (day==1)
         {
             rewardInfo = "Thunderbolt";
         }
-        else if (h==2)
+        else if (day==2)
         {
             rewardInfo = "75 Cookies";
         }
-        else if (h==3)
+        else if (day==3)
         {
             rewardInfo = "Magnet";
         }
-        else if (h == 4)
+        else if (day == 4)
         {
             rewardInfo = "90 Cookies";
         }
-        else if (h == 5)
+        else if (day == 5)
         {
             rewardInfo = "Shield";
         }
-        else if (h == 6)
+        else if (day == 6)
         {
             rewardInfo = "25 Crystals";
         }
@@ -176,9 +176,9 @@ public class RewardSetup : MonoBehaviour
     }
     public void ClaimReward()
     {
-        print(h);
+        print(day);
         print("in side claim");
-        if(h == 0)
+        if(day == 0)
         {
             if (canClaim)
             {
@@ -186,22 +186,22 @@ public class RewardSetup : MonoBehaviour
                 RewardTime = System.DateTime.Now.AddHours(24);
                 PlayerPrefs.SetString("RewardHour", RewardTime.ToBinary().ToString());
                 PlayerPrefs.SetInt("HourRewards", 1);
-                h = PlayerPrefs.GetInt("HourRewards");
+                day = PlayerPrefs.GetInt("HourRewards");
                 Debug.Log(PlayerPrefs.GetInt("HourRewards").ToString());
                 ad.Play();
             }
-        }else if(h>0 && canClaim)
+        }else if(day>0 && canClaim)
         {
             GiveReward();
             RewardTime = System.DateTime.Now.AddHours(24);
             PlayerPrefs.SetString("RewardHour", RewardTime.ToBinary().ToString());
-            h += 1;
-            if (h > 6)
+            day += 1;
+            if (day > 6)
             {
-                h = 0;
+                day = 0;
             }
-            PlayerPrefs.SetInt("HourRewards", h);
-            h = PlayerPrefs.GetInt("HourRewards");
+            PlayerPrefs.SetInt("HourRewards", day);
+            day = PlayerPrefs.GetInt("HourRewards");
             Debug.Log(PlayerPrefs.GetInt("HourRewards").ToString());
             ad.Play();
         }
@@ -210,31 +210,31 @@ public class RewardSetup : MonoBehaviour
     }
     void GiveReward()
     {
-        if (h == 0)
+        if (day == 0)
         {
             InGameData.cookies += 50;
         }
-        else if (h == 1)
+        else if (day == 1)
         {
             InGameData.power1 +=1;
         }
-        else if (h == 2)
+        else if (day == 2)
         {
             InGameData.cookies += 75;
         }
-        else if (h == 3)
+        else if (day == 3)
         {
             InGameData.power2 += 1;
         }
-        else if (h == 4)
+        else if (day == 4)
         {
             InGameData.cookies += 90;
         }
-        else if (h == 5)
+        else if (day == 5)
         {
             InGameData.power3 += 1;
         }
-        else if (h == 6)
+        else if (day == 6)
         {
             InGameData.cystals += 25;
         }
